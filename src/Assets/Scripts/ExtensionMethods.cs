@@ -183,7 +183,7 @@ public static class ExtensionMethods
     /// <returns> Hacia donde dirigirse </returns>
     public static Vector2 GetDirection(this Vector2 v, Vector2 vector)
     {
-        return (v - vector).normalized;
+        return (vector - v).normalized;
     }
 
 

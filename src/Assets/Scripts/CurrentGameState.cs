@@ -1,0 +1,7 @@
+public enum CurrentGameState
+{
+    None,
+    PlayerSelection,
+    Gameplay,
+    Score
+}

@@ -1,0 +1,5 @@
+public enum PartState
+{
+    OnField,
+    Picked
+}
