@@ -28,8 +28,10 @@ public class Scene
 
     public Scene()
     {
-        Make("Main Camera", null, 0f).AddComponent<Camera>().tag = "MainCamera";
-        objects[0].transform.position = new Vector3(0f, 0f, -10f);
+        GameObject camera = Make("Main Camera", null, 0f);
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.transform.position = new Vector3(0f, 0f, -10f);
 
         // Prefabs: fuera de la escena, no reciben Awake ni Start.
         GameObject player = new GameObject("Player");
@@ -94,11 +96,12 @@ public class Scene
                 break;
 
             case "pick" when player != null && words.Length == 2:
-                if (SparePart() == null)
+                GameObject part = SparePart();
+                if (part == null)
                 {
                     return "no spare part in the field";
                 }
-                Touch(player.gameObject, SparePart());
+                Touch(player.gameObject, part);
                 break;
 
             case "rocket" when player != null && words.Length == 3 && (words[2] == "yellow" || words[2] == "blue"):
