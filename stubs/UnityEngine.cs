@@ -134,7 +134,7 @@ namespace UnityEngine
 
         public override string name => gameObject.name;
 
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
