@@ -66,6 +66,8 @@ public class GameTests
         Assert.That(Run("move 0 1 0"), Does.EndWith("players 0:50"));
         Assert.That(Run("move 0 -1 0.5"), Does.EndWith("players 0:-50"));
         Assert.That(moves, Is.EqualTo(new[] { new Vector2(1f, 0f), new Vector2(-1f, 0.5f) }));
+        Assert.That(Run("move 0 0.7 0.7"), Does.EndWith("players 0:50"));
+        Assert.That(Run("move 0 0 0"), Does.EndWith("players 0:50"));
     }
 
     [Test]

@@ -16,7 +16,10 @@ public class PlayerInputController : MonoBehaviour
     {
         Vector2 axisValue = inputValue.Get<Vector2>();
         MovementInteraction?.Invoke(axisValue);
-        ProvisionalRotate(axisValue.x == 1);
+        if (axisValue.x != 0)
+        {
+            ProvisionalRotate(axisValue.x > 0);
+        }
     }
     public void ProvisionalRotate(bool lookRight)
     {
