@@ -3,7 +3,7 @@ using System.IO;
 using NUnit.Framework;
 using UnityEngine;
 
-// Jobs 7-14: the helpers of ExtensionMethods, from a caller.
+// The helpers of ExtensionMethods, from a caller.
 public class ExtensionMethodsTests
 {
     private static void AssertNear(Vector3 expected, Vector3 actual)

@@ -3,7 +3,7 @@ using System.Reflection;
 using NUnit.Framework;
 using UnityEngine;
 
-// Jobs 1-6, through the example's scene and commands, as the example joins the scripts.
+// The game, through the example's scene and commands, as the example joins the scripts.
 public class GameTests
 {
     private Scene scene;
