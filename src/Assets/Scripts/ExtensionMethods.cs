@@ -61,7 +61,7 @@ public static class ExtensionMethods
         builder.Replace(XML_CLOSE_BOLD, RICH_CLOSE_BOLD);
         builder.Replace(XML_OPEN_ITALIC, RICH_OPEN_ITALIC);
         builder.Replace(XML_CLOSE_ITALIC, RICH_CLOSE_ITALIC);
-        builder.Replace(XML_OPEN_HEADER, $"{RICH_OPEN_BOLD}{RICH_OPEN_HEADER}{header}{'>'}");
+        builder.Replace(XML_OPEN_HEADER, $"{RICH_OPEN_BOLD}{RICH_OPEN_HEADER}{header}>");
         builder.Replace(XML_CLOSE_HEADER, $"{RICH_CLOSE_HEADER}{RICH_CLOSE_BOLD}");
 
         return builder.ToString();
@@ -83,9 +83,9 @@ public static class ExtensionMethods
         builder.Replace(XML_CLOSE_BOLD, RICH_CLOSE_BOLD);
         builder.Replace(XML_OPEN_ITALIC, RICH_OPEN_ITALIC);
         builder.Replace(XML_CLOSE_ITALIC, RICH_CLOSE_ITALIC);
-        builder.Replace(XML_OPEN_HEADER, $"{RICH_OPEN_BOLD}{RICH_OPEN_HEADER}{header}{'>'}");
+        builder.Replace(XML_OPEN_HEADER, $"{RICH_OPEN_BOLD}{RICH_OPEN_HEADER}{header}>");
         builder.Replace(XML_CLOSE_HEADER, $"{RICH_CLOSE_HEADER}{RICH_CLOSE_BOLD}");
-        builder.Replace(XML_OPEN_TITLE, $"{RICH_OPEN_TITLE}{title}{'>'}");
+        builder.Replace(XML_OPEN_TITLE, $"{RICH_OPEN_TITLE}{title}>");
         builder.Replace(XML_CLOSE_TITLE, RICH_CLOSE_TITLE);
 
         return builder.ToString();
