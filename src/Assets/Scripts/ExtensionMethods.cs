@@ -403,9 +403,8 @@ public static class ExtensionMethods
             return null;
         }
 
-        if (go.TryGetComponent<T>(out T additionalComponent))
+        if (go.TryGetComponent<T>(out component))
         {
-            component = additionalComponent;
             return true;
         }
 
